@@ -206,9 +206,16 @@ namespace Belmetra
             //defaults
             _maxResults = 1000;
             _sourceRestriction = "";
+            _viewOffset = 0;
+            _sortField = "";
+            _Viewsize = 1000;
+            _ascSort = true;
+            _searchtext = "";
+            _usesMultiView = false;
+            _clientLowerThan10 = false;
 
             // Every parse error is swallowed. Fields assigned before the failing step keep their
-            // new values, and the rest keep their old ones.
+            // new values, and the rest keep the defaults above.
             try
             {
                 if (!_inputtext.StartsWith("#"))
@@ -222,8 +229,8 @@ namespace Belmetra
                 }
 
                 // The leading '#' makes p[0] empty, so the real fields start at p[1]. The full
-                // form therefore has eight pieces.
-                string[] p = _inputtext.Split(new char[] { '#' });
+                // form therefore has eight pieces, the last holding the text with any '#' in it.
+                string[] p = _inputtext.Split(new char[] { '#' }, 8);
 
                 if (p.Length == 0)
                 {
@@ -237,13 +244,14 @@ namespace Belmetra
                 }
 
 
-                // Short form "#max#text" has no source, paging or sort part.
-                if (p.Length == 3)
+                // Short form "#max#text" has no source, paging or sort part. Its text may hold '#',
+                // so every piece after max belongs to it.
+                if (p.Length < 8)
                 {
-                    // Convert.ToInt16 throws for numbers outside -32768..32767 or for non-numeric
-                    // text. The catch then leaves _searchtext unset for this query.
-                    _maxResults = Convert.ToInt16(p[1]);
-                    _searchtext = p[2];
+                    // Convert.ToInt32 throws for non-numeric text. The catch then leaves _searchtext
+                    // empty for this query.
+                    _maxResults = Convert.ToInt32(p[1]);
+                    _searchtext = String.Join("#", p, 2, p.Length - 2);
                     if (_sourceRestriction == "")
                         _sourceRestriction = "pfpmlf";
 
@@ -252,26 +260,25 @@ namespace Belmetra
                 }
 
 
-                // Every split count except 1 and 3 reaches this point. With fewer than eight
-                // pieces, an index below throws and parsing stops partway.
+                // Only the full form's eight pieces reach this point.
                 _usesMultiView = true;
 
-                _maxResults = Convert.ToInt16(p[1]);
+                _maxResults = Convert.ToInt32(p[1]);
                 _sourceRestriction = p[2];
                 if (_sourceRestriction == "")
                     _sourceRestriction = "pfpmlf";
 
-                _viewOffset = Convert.ToInt16(p[3]);
+                _viewOffset = Convert.ToInt32(p[3]);
                 _sortField = p[4];
                 if (_sortField == "")
                     _sortField = "dateLong";
 
-                // Only the exact lowercase "false" switches to descending. Any other value leaves
-                // _ascSort as it was, not forced to true.
+                // Only the exact lowercase "false" switches to descending. Any other value keeps
+                // the default, ascending.
                 if (p[5] == "false")
                     _ascSort = false;
 
-                _Viewsize = Convert.ToInt16(p[6]);
+                _Viewsize = Convert.ToInt32(p[6]);
                 // A view size of 0 would mean an empty page, so it falls back to 1000.
                 if (_Viewsize == 0)
                     _Viewsize = 1000;

@@ -48,6 +48,11 @@ namespace Belmetra.Tests
             Assert.Equal("pfpmlf", q._sourceRestriction);
             Assert.True(q._clientLowerThan10);
             Assert.False(q._usesMultiView);
+
+            q = new ServerQuery("#40000#a#b#c");
+            Assert.Equal(40000, q._maxResults);
+            Assert.Equal("a#b#c", q._searchtext);
+            Assert.True(q._clientLowerThan10);
         }
 
         [Fact]
@@ -77,28 +82,30 @@ namespace Belmetra.Tests
         }
 
         [Fact]
-        public void ParseErrorsAreSwallowedAndKeepEarlierAssignments()
+        public void ParseErrorsAreSwallowedAndLeaveDefaultsNotOldValues()
         {
             ServerQuery q = new ServerQuery("#10#lf#5#subject#true#20#old");
-            q.FillFromQuery("#50#pm#0");
+            q.FillFromQuery("#50#pm#x#subject#true#20#new");
             Assert.Equal(50, q._maxResults);
             Assert.Equal("pm", q._sourceRestriction);
             Assert.Equal(0, q._viewOffset);
-            Assert.Equal("subject", q._sortField);
-            Assert.Equal("old", q._searchtext);
+            Assert.Equal("", q._sortField);
+            Assert.Equal(1000, q._Viewsize);
+            Assert.Equal("", q._searchtext);
 
+            q = new ServerQuery("#10#lf#5#subject#true#20#old");
             q.FillFromQuery("#x#foo");
             Assert.Equal(1000, q._maxResults);
             Assert.Equal("", q._sourceRestriction);
-            Assert.Equal("old", q._searchtext);
+            Assert.Equal("", q._searchtext);
         }
 
         [Fact]
         public void MyToStringWritesTheEightFieldFormThatReadsBack()
         {
-            ServerQuery q = new ServerQuery("#50#PMFs#0##false#0#foo");
+            ServerQuery q = new ServerQuery("#50#PMFs#0##false#0#foo#1");
             string written = q.MyToString();
-            Assert.Equal("#50#pmlf#0#dateLong#false#1000#foo", written);
+            Assert.Equal("#50#pmlf#0#dateLong#false#1000#foo#1", written);
             Assert.Equal("pmlf", q._sourceRestriction);
 
             ServerQuery r = new ServerQuery(written);

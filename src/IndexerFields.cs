@@ -271,7 +271,7 @@ namespace Belmetra
                 _viewOffset = Convert.ToInt32(p[3]);
                 _sortField = p[4];
                 if (_sortField == "")
-                    _sortField = "dateLong";
+                    _sortField = IndexerFields.DateLong;
 
                 // Only the exact lowercase "false" switches to descending. Any other value keeps
                 // the default, ascending.
